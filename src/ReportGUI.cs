@@ -111,8 +111,8 @@ public class ReportGUI : MonoBehaviour
         Label2.gameObject.SetActive(true);
         Label3.gameObject.SetActive(true);
         Type.text = report.QuizType == 0 ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
-        // The text shows the answer count and then the correct count, in that order.
-        TotalCorrect.text = "عدد الإجابات : " + report.Answers.Count + "/" + report.CorrectAnsCount; // either we can show Report.q.Count
+        // The text shows the correct count out of the answer count.
+        TotalCorrect.text = "عدد الإجابات : " + report.CorrectAnsCount + "/" + report.Answers.Count; // either we can show Report.q.Count
         Score.text = "مجموع النقاط : " + report.Score.ToString();
         // When there are no answers this divides by zero, giving NaN.
         Percentage.text = "نسبة مئوية : %" + Mathf.Round(((float)report.CorrectAnsCount / (float)report.Answers.Count) * 100);

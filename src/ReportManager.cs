@@ -307,6 +307,7 @@ public class ReportManager : MonoBehaviour
         form.AddField("app", "SignLanguage");
         form.AddField("courseID", AppControllerNetwork.instance.coursesID);
         form.AddField("token", AppControllerNetwork.instance.token);
+        form.AddField("time", time);
 
         WWW www = new WWW(AppControllerNetwork.instance.serverURL + "sync_answers.jsp", form);
 
@@ -366,7 +367,7 @@ public class ReportManager : MonoBehaviour
         {
             Debug.LogError("Must be an admin");
             if(onDone!=null)
-                onDone(new UserReportReply { result = null, Error = "Must \t an admin"});
+                onDone(new UserReportReply { result = null, Error = "Must be an admin"});
             yield break;
         }
 

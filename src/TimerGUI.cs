@@ -47,8 +47,8 @@ public class TimerGUI : MonoBehaviour {
 		// Clamped so labels never show negative time after the duration passes.
 		float durTime = Mathf.Max(0, duration - time);
 		float minutes = Mathf.Floor(durTime / 60);
-		// Seconds keep their fraction, so "00" rounds them: 59.6 shows as 60.
-		float seconds = durTime - (minutes * 60);
+		// Seconds drop their fraction, so "00" never rounds them up to 60.
+		float seconds = Mathf.Floor(durTime - (minutes * 60));
 
         minutesLabel.text = (minutes).ToString("00");
         secondsLabel.text = (seconds).ToString("00");

@@ -72,7 +72,7 @@ public class TimerHUD : MonoBehaviour
 		time += Time.deltaTime;
 		float remainingTime = Mathf.Max(0, duration - time);
 		float minutes = Mathf.Floor (remainingTime / 60);
-		float seconds = remainingTime - minutes * 60;
+		float seconds = Mathf.Floor(remainingTime - minutes * 60);
 		minutesLabel.text = minutes.ToString("00");
 		secondsLabel.text = seconds.ToString("00");
 

@@ -1,0 +1,5 @@
+public enum GameQuestionType
+{
+    PreTraining = 0,
+    PostTraining = 1
+}
