@@ -25,10 +25,10 @@ public static class Host
         switch (words[0])
         {
             case "click":
-                int n = 1;
+                int n;
                 if (words.Length > 2 && int.TryParse(words[words.Length - 1], out n))
-                    rest = rest.Substring(0, rest.LastIndexOf(' '));
-                return Click(rest, words.Length > 2 ? n : 1);
+                    return Click(rest.Substring(0, rest.LastIndexOf(' ')), n);
+                return Click(rest);
             case "type":
                 var field = Find(words[1]);
                 if (field == null)
