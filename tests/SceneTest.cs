@@ -89,5 +89,6 @@ public abstract class SceneTest : IDisposable
         Engine.Reset();
         if (Server != null)
             Server.StopAsync().Wait();
+        Directory.Delete(Data, true);
     }
 }
