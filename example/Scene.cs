@@ -136,11 +136,11 @@ public static class Scene
     // The scene's stand-alone components, each with a button that shows, hides or starts it.
     static void BuildDemos(GameObject demos)
     {
-        var hud = Make("HUD", demos.transform, typeof(CanvasGroup), typeof(ActiveHUDController)).GetComponent<ActiveHUDController>();
+        var hud = Make("HUD", demos.transform, typeof(ActiveHUDController)).GetComponent<ActiveHUDController>();
         Label("HUDText", hud.gameObject, "HUD");
         Btn("ToggleHUD", demos, "HUD", () => hud.Visible = !hud.Visible);
 
-        var animHud = Make("AnimHUD", demos.transform, typeof(Animation), typeof(CanvasGroup), typeof(AnimatedActiveHUDController)).GetComponent<AnimatedActiveHUDController>();
+        var animHud = Make("AnimHUD", demos.transform, typeof(Animation), typeof(AnimatedActiveHUDController)).GetComponent<AnimatedActiveHUDController>();
         animHud.GetComponent<Animation>().AddClip("Show", 1f);
         animHud.showAnimation = "Show";
         Btn("ToggleAnimHUD", demos, "Animated HUD", () => animHud.Visible = !animHud.Visible);
@@ -152,7 +152,7 @@ public static class Scene
         panel.gameObject.SetActive(false);
         Btn("ToggleAnimatedPanel", demos, "Animated panel", () => panel.gameObject.SetActive(!panel.gameObject.activeSelf));
 
-        var panelHud = Make("PanelHUD", demos.transform, typeof(CanvasGroup), typeof(AnimatedPanelHUD)).GetComponent<AnimatedPanelHUD>();
+        var panelHud = Make("PanelHUD", demos.transform, typeof(AnimatedPanelHUD)).GetComponent<AnimatedPanelHUD>();
         panelHud.children.Add(Rect("HUDChild1", panelHud.gameObject));
         panelHud.BeforeShow.AddListener(() => Debug.Log("PanelHUD: before show"));
         panelHud.AfterShow.AddListener(() => Debug.Log("PanelHUD: after show"));

@@ -1,10 +1,10 @@
 using UnityEngine;
 
+[RequireComponent(typeof(CanvasGroup))]
 public class HUDAnimController : MonoBehaviour
 {
 	public float fadeSpeed = 4f;
 	protected bool visible;
-	private CanvasGroup m_canvas;
 
 	public bool Visible
 	{
@@ -19,7 +19,7 @@ public class HUDAnimController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The CanvasGroup's alpha (the group is added when missing).
+	/// The alpha of the CanvasGroup that RequireComponent adds.
 	/// </summary>
 	public float Alpha
 	{
@@ -31,14 +31,7 @@ public class HUDAnimController : MonoBehaviour
 
 	private CanvasGroup canvas
 	{
-		get
-		{
-			if (m_canvas == null)
-				m_canvas = GetComponent<CanvasGroup>();
-			if (m_canvas == null)
-				m_canvas = gameObject.AddComponent<CanvasGroup>();
-			return m_canvas;
-		}
+		get { return GetComponent<CanvasGroup>(); }
 	}
 
 	protected virtual void VisibilityChanged()

@@ -4,24 +4,17 @@ using UnityEngine;
 /// Fades the object's CanvasGroup in or out; a fade-out ends by deactivating the object.
 /// Driven from Update, so a fade may be asked for while the object is inactive.
 /// </summary>
+[RequireComponent(typeof(CanvasGroup))]
 public class PanelFadeEffect : MonoBehaviour
 {
 	public static float Duration = 0.25f;
 
-	private CanvasGroup m_canvas;
 	private bool fading;
 	private float target = 1f;
 
 	private CanvasGroup canvas
 	{
-		get
-		{
-			if (m_canvas == null)
-				m_canvas = GetComponent<CanvasGroup>();
-			if (m_canvas == null)
-				m_canvas = gameObject.AddComponent<CanvasGroup>();
-			return m_canvas;
-		}
+		get { return GetComponent<CanvasGroup>(); }
 	}
 
 	public void FadeIn()

@@ -40,12 +40,6 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		public static void Run(float seconds, float step = 0.02f)
-		{
-			if (step <= 0) return;
-			for (double t = 0; t < seconds - 1e-6; t += step) Tick((float)Math.Min(step, seconds - t));
-		}
-
 		public static void Reset()
 		{
 			foreach (var o in Object.live.ToArray()) Object.DestroyImmediate(o is Component c ? c.gameObject : o);
@@ -173,7 +167,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
-		public static float time => (float)Engine.now;
 	}
 
 	public static class Input
