@@ -11,9 +11,9 @@ public class ChildrenRandom : MonoBehaviour
             RectTransform[] rects = GetComponentsInChildren<RectTransform>();
             foreach(RectTransform rt in rects)
             {
-                if (rt.gameObject != gameObject)
+                if (rt.parent == transform)
                 {
-                    rt.SetSiblingIndex(Random.Range(0, rects.Length));
+                    rt.SetSiblingIndex(Random.Range(0, transform.childCount));
                 }
             }
         }

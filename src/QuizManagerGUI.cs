@@ -203,6 +203,7 @@ public class QuizManagerGUI : MonoBehaviour
             addResult();
             qIndex++;
         }
+        UTILES.SetFadeEnable(template.gameObject, false);
         ReportManager.Instance.SubmitReport(ReportCard);
     }
     

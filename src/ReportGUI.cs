@@ -114,9 +114,9 @@ public class ReportGUI : MonoBehaviour
         // The text shows the correct count out of the answer count.
         TotalCorrect.text = "عدد الإجابات : " + report.CorrectAnsCount + "/" + report.Answers.Count; // either we can show Report.q.Count
         Score.text = "مجموع النقاط : " + report.Score.ToString();
-        // When there are no answers this divides by zero, giving NaN.
-        Percentage.text = "نسبة مئوية : %" + Mathf.Round(((float)report.CorrectAnsCount / (float)report.Answers.Count) * 100);
-        Grade.text = "النتيجة : " + ReportManager.Instance.GetGrade(Mathf.RoundToInt(((float)report.CorrectAnsCount / (float)report.Answers.Count) * 100));
+        // With no answers the count counts as 1, so the percentage reads 0 and not NaN.
+        Percentage.text = "نسبة مئوية : %" + Mathf.Round(((float)report.CorrectAnsCount / (float)Mathf.Max(1, report.Answers.Count)) * 100);
+        Grade.text = "النتيجة : " + ReportManager.Instance.GetGrade(Mathf.RoundToInt(((float)report.CorrectAnsCount / (float)Mathf.Max(1, report.Answers.Count)) * 100));
         UTILES.ClearChildren(Table);
         ReportCard.gameObject.SetActive(true);
 

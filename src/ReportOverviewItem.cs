@@ -36,7 +36,7 @@ public class ReportOverviewItem : MonoBehaviour
         }
         //convert string to time
         ReportTitle.text = TIMEUTILES.LongToDateTime(Convert.ToInt64(report.CreatedAt)).ToLocalTime().ToString();
-        ReportScore.text = Mathf.Round((((float)report.CorrectAnsCount / (float)report.Answers.Count
+        ReportScore.text = Mathf.Round((((float)report.CorrectAnsCount / (float)Mathf.Max(1, report.Answers.Count)
 )) * 100) + "%";
         // Setup should run once per item, because each call adds another listener.
         ReportDetail.onClick.AddListener(() =>
