@@ -88,16 +88,16 @@ public class AnimatedPanel : MonoBehaviour
 		switch (entryPosition)
 		{ 
 			case EntryPosition.Up:
-				_outPostion = new Vector2(0, (float)Screen.height);
+				_outPostion = new Vector2(0, Screen.height);
 				break;
 			case EntryPosition.Right:
-				_outPostion = new Vector2((float)Screen.width, 0);
+				_outPostion = new Vector2(Screen.width, 0);
 				break;
 			case EntryPosition.Down:
-				_outPostion = new Vector2(0, (float)-Screen.height);
+				_outPostion = new Vector2(0, -Screen.height);
 				break;
 			case EntryPosition.Left:
-				_outPostion = new Vector2((float)-Screen.width, 0);
+				_outPostion = new Vector2(-Screen.width, 0);
 				break;
 		}
 	}

@@ -40,8 +40,7 @@ public class GoogleQuizDowloader : MonoBehaviour {
 		quizUrl = "http://docs.google.com/spreadsheet/pub?key=" + quizKey + "&output=csv";
 		WWW www = new WWW(quizUrl + "&single=true&gid=1");
 		yield return www;
-		string res1 = www.text;
-		Debug.Log(res1);
+		Debug.Log(www.text);
 		FillQuizTable();
 	}
 }

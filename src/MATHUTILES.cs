@@ -66,7 +66,7 @@ public static class MATHUTILES {
 	/// </summary>
 	public static int ScaleNumberTo(this int score, int oldMax, int newMax = 100)
 	{
-		float ratio = (float)score / (float)oldMax;
+		float ratio = (float)score / oldMax;
 		return Mathf.RoundToInt(ratio * newMax);
 	}
 

@@ -35,7 +35,7 @@ public class PlayFabUserDataItem : MonoBehaviour
         r = LitJson.JsonMapper.ToObject<Report>(decToken);
         string title = TIMEUTILES.IntToDateTime(int.Parse(Date)).ToLocalTime().ToString();
         string score = r.Score.ToString();
-        ReportNo.text = r.QuizType == 0 ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
+        ReportNo.text = r.QuizType == (int)GameQuestionType.PreTraining ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
         ReportTitle.text = title;
         ReportScore.text = score;
 
@@ -52,7 +52,7 @@ public class PlayFabUserDataItem : MonoBehaviour
             Background.overrideSprite = bgOrangeImage;
         }
         r = userReport;
-        ReportNo.text = r.QuizType == 0 ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
+        ReportNo.text = r.QuizType == (int)GameQuestionType.PreTraining ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
         ReportTitle.text = TIMEUTILES.LongToDateTime(System.Convert.ToInt64(r.CreatedAt)).ToLocalTime().ToString();
         ReportScore.text = r.Score.ToString();
 

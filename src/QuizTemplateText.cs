@@ -125,7 +125,6 @@ public class QuizTemplateText : MonoBehaviour
     public void SetupQuestionNumber(int questionIndex, int TotalQuestions)
     {
         questionNumberLabel.text = " السؤال " + (questionIndex + 1) + "/" + TotalQuestions;
-        questionNumberLabel.text = questionNumberLabel.text;
     }
 
     /// <summary>

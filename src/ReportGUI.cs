@@ -110,13 +110,13 @@ public class ReportGUI : MonoBehaviour
         Label1.gameObject.SetActive(true);
         Label2.gameObject.SetActive(true);
         Label3.gameObject.SetActive(true);
-        Type.text = report.QuizType == 0 ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
+        Type.text = report.QuizType == (int)GameQuestionType.PreTraining ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
         // The text shows the correct count out of the answer count.
         TotalCorrect.text = "عدد الإجابات : " + report.CorrectAnsCount + "/" + report.Answers.Count; // either we can show Report.q.Count
         Score.text = "مجموع النقاط : " + report.Score.ToString();
         // With no answers the count counts as 1, so the percentage reads 0 and not NaN.
-        Percentage.text = "نسبة مئوية : %" + Mathf.Round(((float)report.CorrectAnsCount / (float)Mathf.Max(1, report.Answers.Count)) * 100);
-        Grade.text = "النتيجة : " + ReportManager.Instance.GetGrade(Mathf.RoundToInt(((float)report.CorrectAnsCount / (float)Mathf.Max(1, report.Answers.Count)) * 100));
+        Percentage.text = "نسبة مئوية : %" + Mathf.Round(((float)report.CorrectAnsCount / Mathf.Max(1, report.Answers.Count)) * 100);
+        Grade.text = "النتيجة : " + ReportManager.Instance.GetGrade(Mathf.RoundToInt(((float)report.CorrectAnsCount / Mathf.Max(1, report.Answers.Count)) * 100));
         UTILES.ClearChildren(Table);
         ReportCard.gameObject.SetActive(true);
 

@@ -32,11 +32,11 @@ public class ReportOverviewItem : MonoBehaviour
         }
         else
         {
-            ReportType.text = report.QuizType == 0 ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
+            ReportType.text = report.QuizType == (int)GameQuestionType.PreTraining ? "اختبار ما قبل التدريب" : " اختبار ما بعد التدريب";
         }
         //convert string to time
         ReportTitle.text = TIMEUTILES.LongToDateTime(Convert.ToInt64(report.CreatedAt)).ToLocalTime().ToString();
-        ReportScore.text = Mathf.Round((((float)report.CorrectAnsCount / (float)Mathf.Max(1, report.Answers.Count)
+        ReportScore.text = Mathf.Round((((float)report.CorrectAnsCount / Mathf.Max(1, report.Answers.Count)
 )) * 100) + "%";
         // Setup should run once per item, because each call adds another listener.
         ReportDetail.onClick.AddListener(() =>

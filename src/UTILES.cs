@@ -52,7 +52,7 @@ public static class UTILES
 
 	public static T Clone<T>(T original) where T : Object
 	{
-		return (T)Object.Instantiate(original);
+		return Object.Instantiate(original);
 	}
 
 	public static T findChildByName<T>(Component root, string name) where T : Component
