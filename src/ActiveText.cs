@@ -36,7 +36,7 @@ public class ActiveText : MonoBehaviour, IPointerClickHandler
 	public                                       float     visibleDuration = 60f;
 	public                                       float     visibleTimer;
 	public                                       float     outPercent      = 0.6f;
-	private                                      Vector2   _outPostion     = Vector2.zero;
+	private                                      Vector2   _outPosition     = Vector2.zero;
 
 	public UITweener.Method    entryMethod;
 	public UITweener.Method    exitMethod;
@@ -61,13 +61,13 @@ public class ActiveText : MonoBehaviour, IPointerClickHandler
 	
 	public EntryPosition entryPosition;
 	
-	private Vector2 outPostion
+	private Vector2 outPosition
 	{ 
 		get
 		{ 
-			if (_outPostion == Vector2.zero)
+			if (_outPosition == Vector2.zero)
 				OnRectTransformDimensionsChange();
-			return _outPostion * outPercent;
+			return _outPosition * outPercent;
 		}
 	}
 	
@@ -97,7 +97,7 @@ public class ActiveText : MonoBehaviour, IPointerClickHandler
 	
 	IEnumerator ShowAnimation()
 	{ 
-		Vector2 outPos = outPostion;
+		Vector2 outPos = outPosition;
 		rectTransform.anchoredPosition = outPos;
 		var twPos = TweenAnchoredPosition.Begin(gameObject, animStepDuration, Vector2.zero);
 		twPos.method = entryMethod;
@@ -106,7 +106,7 @@ public class ActiveText : MonoBehaviour, IPointerClickHandler
 	}
 	IEnumerator HideAnimation()
 	{ 
-		Vector2 outPos = outPostion;
+		Vector2 outPos = outPosition;
 		var twPos = TweenAnchoredPosition.Begin(gameObject, animStepDuration, outPos);
 		twPos.method = exitMethod;
 		TweenRotation.Begin(arrowTrans.gameObject, animStepDuration * 1, Quaternion.Euler(0, 0, 0));
@@ -122,16 +122,16 @@ public class ActiveText : MonoBehaviour, IPointerClickHandler
 		switch (entryPosition)
 		{ 
 			case EntryPosition.Up:
-				_outPostion = new Vector2(0, bounds.size.y);
+				_outPosition = new Vector2(0, bounds.size.y);
 				break;
 			case EntryPosition.Right:
-				_outPostion = new Vector2(bounds.size.x, 0);
+				_outPosition = new Vector2(bounds.size.x, 0);
 				break;
 			case EntryPosition.Down:
-				_outPostion = new Vector2(0, -bounds.size.y);
+				_outPosition = new Vector2(0, -bounds.size.y);
 				break;
 			case EntryPosition.Left:
-				_outPostion = new Vector2(-bounds.size.x, 0);
+				_outPosition = new Vector2(-bounds.size.x, 0);
 				break;
 		}
 	}

@@ -20,17 +20,17 @@ public class AnimatedPanel : MonoBehaviour
 	private Coroutine animRoutine;
 	
 	public float animStepDuration = 0.2f;
-	private Vector2 _outPostion = Vector2.zero;
+	private Vector2 _outPosition = Vector2.zero;
 	
 	public EntryPosition entryPosition;
 	
-	private Vector2 outPostion
+	private Vector2 outPosition
 	{ 
 		get
 		{ 
-			if (_outPostion == Vector2.zero)
+			if (_outPosition == Vector2.zero)
 				OnRectTransformDimensionsChange();
-			return _outPostion;
+			return _outPosition;
 		}
 	}
 
@@ -65,7 +65,7 @@ public class AnimatedPanel : MonoBehaviour
 	IEnumerator StartAnimation()
 	{ 
 		if(BeforeAnimation != null) BeforeAnimation.Invoke();
-		Vector2 outPos = outPostion;
+		Vector2 outPos = outPosition;
 		foreach (var child in children)
 		{
 			child.anchoredPosition = outPos;	
@@ -88,16 +88,16 @@ public class AnimatedPanel : MonoBehaviour
 		switch (entryPosition)
 		{ 
 			case EntryPosition.Up:
-				_outPostion = new Vector2(0, Screen.height);
+				_outPosition = new Vector2(0, Screen.height);
 				break;
 			case EntryPosition.Right:
-				_outPostion = new Vector2(Screen.width, 0);
+				_outPosition = new Vector2(Screen.width, 0);
 				break;
 			case EntryPosition.Down:
-				_outPostion = new Vector2(0, -Screen.height);
+				_outPosition = new Vector2(0, -Screen.height);
 				break;
 			case EntryPosition.Left:
-				_outPostion = new Vector2(-Screen.width, 0);
+				_outPosition = new Vector2(-Screen.width, 0);
 				break;
 		}
 	}

@@ -23,17 +23,17 @@ public class AnimatedPanelHUD : HUDAnimController
 	private Coroutine animRoutine;
 	
 	public float animStepDuration = 0.2f;
-	private Vector2 _outPostion = Vector2.zero;
+	private Vector2 _outPosition = Vector2.zero;
 	private float coroutineTimer = 0 ;
 	public EntryPosition entryPosition;
 	
-	private Vector2 outPostion
+	private Vector2 outPosition
 	{ 
 		get
 		{ 
-			if (_outPostion == Vector2.zero)
+			if (_outPosition == Vector2.zero)
 				OnRectTransformDimensionsChange();
-			return _outPostion;
+			return _outPosition;
 		}
 	}
 	
@@ -69,7 +69,7 @@ public class AnimatedPanelHUD : HUDAnimController
 	
 	public void AddChild(RectTransform child)
 	{ 
-		child.anchoredPosition = outPostion;
+		child.anchoredPosition = outPosition;
 		var twPos = TweenAnchoredPosition.Begin(child.gameObject, animStepDuration, Vector2.zero);
 		twPos.method = entryMethod;
 		children.Add(child);
@@ -100,7 +100,7 @@ public class AnimatedPanelHUD : HUDAnimController
 	
 	IEnumerator HideAnimation()
 	{ 
-		Vector2 outPos = outPostion;
+		Vector2 outPos = outPosition;
 		foreach (var trans in children)
 		{ 
 			var twPos = TweenAnchoredPosition.Begin(trans.gameObject, animStepDuration, outPos);
@@ -122,7 +122,7 @@ public class AnimatedPanelHUD : HUDAnimController
 	
 	void HideChildren()
 	{
-		Vector2 outPos = outPostion;
+		Vector2 outPos = outPosition;
 		foreach (var trans in children)
 		{
 			trans.anchoredPosition = outPos;	
@@ -135,16 +135,16 @@ public class AnimatedPanelHUD : HUDAnimController
 		switch (entryPosition)
 		{ 
 			case EntryPosition.Up:
-				_outPostion = new Vector2(0, Screen.height);
+				_outPosition = new Vector2(0, Screen.height);
 				break;
 			case EntryPosition.Right:
-				_outPostion = new Vector2(Screen.width, 0);
+				_outPosition = new Vector2(Screen.width, 0);
 				break;
 			case EntryPosition.Down:
-				_outPostion = new Vector2(0, -Screen.height);
+				_outPosition = new Vector2(0, -Screen.height);
 				break;
 			case EntryPosition.Left:
-				_outPostion = new Vector2(-Screen.width, 0);
+				_outPosition = new Vector2(-Screen.width, 0);
 				break;
 		}
 	}

@@ -7,7 +7,7 @@ public abstract class GraphicTheme : MonoBehaviour
 	public static string ThemePresKey = "CurrentTheme";
 	private static Texture2D m_texture;
 	private static Sprite[]  m_sprites;
-	private static Texture2D m_Texturte
+	private static Texture2D SpritesTexture
 	{
 		get
 		{ 
@@ -31,10 +31,10 @@ public abstract class GraphicTheme : MonoBehaviour
 			if (m_sprites == null)
 			{ 
 				m_sprites    = new Sprite[4];
-				m_sprites[0] = Sprite.Create(m_Texturte, new Rect(0.0f, 0.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
-				m_sprites[1] = Sprite.Create(m_Texturte, new Rect(1.0f, 0.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
-				m_sprites[2] = Sprite.Create(m_Texturte, new Rect(0.0f, 1.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
-				m_sprites[3] = Sprite.Create(m_Texturte, new Rect(1.0f, 1.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
+				m_sprites[0] = Sprite.Create(SpritesTexture, new Rect(0.0f, 0.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
+				m_sprites[1] = Sprite.Create(SpritesTexture, new Rect(1.0f, 0.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
+				m_sprites[2] = Sprite.Create(SpritesTexture, new Rect(0.0f, 1.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
+				m_sprites[3] = Sprite.Create(SpritesTexture, new Rect(1.0f, 1.0f, 1.0f, 1.0f), new Vector2(0.5f, 0.5f), 100.0f);
 			}
 			return m_sprites;
 		}

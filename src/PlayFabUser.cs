@@ -14,7 +14,7 @@ public class PlayFabUser : MonoBehaviour
     public Image Background;
     public Sprite bgOrangeImage;
     PlayFabManager.WeaponUser user;
-    Users.User user1;
+    Users.User userToEdit;
     // Use this for initialization
     void Start()
     {
@@ -47,7 +47,7 @@ public class PlayFabUser : MonoBehaviour
         {
             Background.overrideSprite = bgOrangeImage;
         }
-        user1 = r;
+        userToEdit = r;
         ReportNo.text = r.id;
         ReportTitle.text = r.name;
         ReportScore.text = string.Empty;
@@ -60,10 +60,10 @@ public class PlayFabUser : MonoBehaviour
 
     void OnEdit()
     {
-        if (user1 == null)
+        if (userToEdit == null)
         {
             return;
         }
-        AppController.instance.OnUserEdit(user1);
+        AppController.instance.OnUserEdit(userToEdit);
     }
 }

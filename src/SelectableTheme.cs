@@ -26,15 +26,15 @@ public class SelectableTheme : GraphicTheme
 	{ 
 		RecordUndo();
 		var state   = selectable.spriteState;
-		var sprite2 = spriteState.disabledSprite.Load();
-		if (sprite2)
-			state.disabledSprite = sprite2;
-		sprite2 = spriteState.highlightedSprite.Load();
-		if (sprite2)
-			state.highlightedSprite = sprite2;
-		sprite2 = spriteState.pressedSprite.Load();
-		if (sprite2)
-			state.pressedSprite = sprite2;
+		var sprite = spriteState.disabledSprite.Load();
+		if (sprite)
+			state.disabledSprite = sprite;
+		sprite = spriteState.highlightedSprite.Load();
+		if (sprite)
+			state.highlightedSprite = sprite;
+		sprite = spriteState.pressedSprite.Load();
+		if (sprite)
+			state.pressedSprite = sprite;
 		selectable.spriteState = state;
 	}
 	
@@ -42,14 +42,14 @@ public class SelectableTheme : GraphicTheme
 	{
 		RecordUndo();
 		var state   = selectable.spriteState;
-		var sprite2 = spriteState.disabledSprite.Load();
-		if (sprite2)
+		var sprite = spriteState.disabledSprite.Load();
+		if (sprite)
 			state.disabledSprite = EmptySprite;
-		sprite2 = spriteState.highlightedSprite.Load();
-		if (sprite2)
+		sprite = spriteState.highlightedSprite.Load();
+		if (sprite)
 			state.highlightedSprite = EmptySprite;
-		sprite2 = spriteState.pressedSprite.Load();
-		if (sprite2)
+		sprite = spriteState.pressedSprite.Load();
+		if (sprite)
 			state.pressedSprite = EmptySprite;
 		selectable.spriteState = state;
 	}
